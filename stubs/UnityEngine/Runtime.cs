@@ -76,11 +76,15 @@ namespace UnityEngine
             frameCount++;
             Time.deltaTime = step * Time.timeScale;
             time += Time.deltaTime;
-            foreach (MonoBehaviour b in Behaviours ())
-                if (!b.started && Alive (b)) {
-                    b.started = true;
-                    Send (b, "Start");
-                }
+            // What a Start creates starts in the same frame.
+            for (bool starting = true; starting; ) {
+                starting = false;
+                foreach (MonoBehaviour b in Behaviours ())
+                    if (!b.started && Alive (b)) {
+                        b.started = starting = true;
+                        Send (b, "Start");
+                    }
+            }
             Broadcast ("FixedUpdate");
             foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody> ()) {
                 r.velocity = r.velocity * Math.Max (0.0f, 1 - r.drag * Time.deltaTime);

@@ -1,0 +1,111 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class AnimalTests
+{
+    static float Distance (Enemy animal)
+    {
+        return Vector3.Distance (animal.transform.position, Game.Player.transform.position);
+    }
+
+    [Fact]
+    public void AWaveIsPlacedAtTheStartAndAnotherEvery10Seconds ()
+    {
+        Game.Launch ();
+        Game.Do ("WildPlayButton");
+        int first = Game.Animals.Length;
+        Assert.InRange (first, 3, 15);
+        Assert.All (Game.Animals, a => Assert.Equal ("idle", a.model.animation.playingClip.Substring (0, 4)));
+        Game.Do ("wait 9.8");
+        Assert.Equal (first, Game.Animals.Length);
+        Game.Do ("wait 0.2");
+        Assert.InRange (Game.Animals.Length, first + 3, first + 15);
+    }
+
+    [Fact]
+    public void AProvokedAttackerChasesThePlayerAndHurtsItInTicks ()
+    {
+        Game.Launch ();
+        Game.Do ("BattlesButton", "Battle6Button");
+        Enemy tiger = Game.Animals[0];
+        Game.PlaceInFront (tiger, 7.9f);
+        Game.Do ("AttackButton");
+        Assert.False (tiger.IsSafe);
+        Assert.Equal ("run", tiger.model.animation.playingClip);
+        float start = Distance (tiger);
+        for (int frame = 0; frame < 90 && tiger.model.animation.playingClip == "run"; frame++) FrameLoop.Step ();
+        Assert.Equal ("attack", tiger.model.animation.playingClip);
+        Assert.True (Distance (tiger) < start);
+        Game.Do ("wait 0.5");
+        Assert.Equal ("100", Game.Text ("HealthLabel"));
+        Game.Do ("wait 0.2");
+        Assert.Equal ("88", Game.Text ("HealthLabel"));
+        Game.Do ("wait 0.6");
+        Assert.Equal ("76", Game.Text ("HealthLabel"));
+    }
+
+    [Fact]
+    public void AnAttackerThatLosesThePlayerGivesUp ()
+    {
+        Game.Launch ();
+        Game.Do ("BattlesButton", "Battle1Button");
+        Enemy warthog = Game.Animals[0];
+        Game.PlaceInFront (warthog, 5);
+        Game.Do ("AttackButton");
+        warthog.transform.position = Game.Player.transform.TransformPoint (new Vector3 (0, 0, 80));
+        Game.Do ("wait 2.1");
+        Assert.True (warthog.IsSafe);
+        Assert.True (warthog.CanProvoke ());
+    }
+
+    [Fact]
+    public void AnAnimalPastTheTerrainsEdgeIsRemoved ()
+    {
+        Game.Launch ();
+        Game.Do ("WildPlayButton");
+        Enemy animal = Game.Animals[0];
+        animal.transform.position = new Vector3 (1001, 0, 500);
+        Game.Do ("wait 5");
+        Assert.True (Game.IsDead (animal));
+        Assert.Equal ("0", Game.Text ("CoinsLabel"));
+    }
+
+    [Fact]
+    public void AProbeThatHitsSomethingTurnsARunningAnimal ()
+    {
+        Game.Launch ();
+        Game.Do ("BattlesButton", "Battle1Button", "wait 1");
+        Enemy warthog = Game.Animals[0];
+        Game.PlaceInFront (warthog, 7.9f);
+        Game.Do ("AttackButton");
+        Enemy other = Game.Animals[1];
+        other.transform.position = warthog.lineCastEnd.position - new Vector3 (0, other.collider.bounds.extents.y, 0) - warthog.transform.forward;
+        Quaternion heading = warthog.transform.rotation;
+        Game.Do ("wait 0.1");
+        Assert.True (Quaternion.Inverse (heading).eulerAngles.y != Quaternion.Inverse (warthog.transform.rotation).eulerAngles.y);
+    }
+
+    [Fact]
+    public void ACorpseOutOfViewGoesBackToThePool ()
+    {
+        Game.Launch ();
+        Game.Do ("BattlesButton", "Battle2Button", "wait 1");
+        Enemy snake = Game.Animals[0];
+        Game.Kill (snake);
+        Assert.True (snake.dieEffect.activeSelf);
+        Game.Do ("wait 0.3");
+        Assert.False (snake.gameObject.activeSelf);
+        Assert.True (snake.IsFree ());
+
+        Game.Do ("PauseButton", "HomeButton", "BattlesButton", "Battle1Button", "wait 1");
+        Enemy warthog = Game.Animals[0];
+        Game.Kill (warthog);
+        Game.Do ("wait 1");
+        Assert.Equal ("die", warthog.model.animation.playingClip);
+        Assert.True (warthog.gameObject.activeSelf);
+        Game.Do ("move 0 1", "wait 3");
+        Assert.False (warthog.gameObject.activeSelf);
+        Assert.True (warthog.IsFree ());
+    }
+}
