@@ -72,18 +72,18 @@ public class AnimalTests
     }
 
     [Fact]
-    public void AProbeThatHitsSomethingTurnsARunningAnimal ()
+    public void AProbeThatMeetsAnotherAnimalTurnsARunningAnimalAway ()
     {
         Game.Launch ();
-        Game.Do ("BattlesButton", "Battle1Button", "wait 1");
+        Game.Do ("BattlesButton", "Battle1Button");
         Enemy warthog = Game.Animals[0];
         Game.PlaceInFront (warthog, 7.9f);
+        warthog.transform.forward = -Game.Player.transform.forward;
         Game.Do ("AttackButton");
-        Enemy other = Game.Animals[1];
-        other.transform.position = warthog.lineCastEnd.position - new Vector3 (0, other.collider.bounds.extents.y, 0) - warthog.transform.forward;
-        Quaternion heading = warthog.transform.rotation;
-        Game.Do ("wait 0.1");
-        Assert.True (Quaternion.Inverse (heading).eulerAngles.y != Quaternion.Inverse (warthog.transform.rotation).eulerAngles.y);
+        Game.Animals[1].transform.position = warthog.transform.TransformPoint (new Vector3 (0, 0, 2.5f));
+        float heading = warthog.transform.eulerAngles.y;
+        FrameLoop.Step ();
+        Assert.InRange ((warthog.transform.eulerAngles.y - heading + 360) % 360, 30, 35);
     }
 
     [Fact]

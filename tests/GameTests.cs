@@ -30,7 +30,12 @@ public class GameTests
         Assert.Empty (Game.Animals);
         Assert.False (Game.Shows ("[HomeButton]"));
         Game.Do ("PlayButton");
-        Game.Kill (Game.Animals.First (a => a.extra == Constants.ExtraType.kExtraBabyElephant));
+        Enemy baby = Game.Animals.First (a => a.extra == Constants.ExtraType.kExtraBabyElephant);
+        Game.PlaceInFront (baby, 3);
+        Game.Do ("AttackButton", "wait 1");
+        Assert.Equal ("run", baby.model.animation.playingClip);
+        Assert.True (Game.Player.transform.InverseTransformPoint (baby.transform.position).z > 8);
+        Game.Kill (baby);
         Assert.Equal (new[] { "Star", "Star", "Star" }, Game.Stars ());
         Assert.Equal (3, Controller.GetLevelStars (6));
         Assert.True (Controller.IsAdventureUnlocked (7));

@@ -121,10 +121,8 @@ namespace UnityEngine
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Collider collider { get { return GetComponent<Collider> (); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody> (); } }
-        public Animation animation { get { return GetComponent<Animation> (); } }
 
         public bool CompareTag (string value)
         {
@@ -134,11 +132,6 @@ namespace UnityEngine
         public T GetComponent<T> () where T : Component
         {
             return gameObject.GetComponent<T> ();
-        }
-
-        public T GetComponentInChildren<T> () where T : Component
-        {
-            return gameObject.GetComponentInChildren<T> ();
         }
     }
 
