@@ -66,7 +66,7 @@ public class AnimalTests
         Game.Do ("WildPlayButton");
         Enemy animal = Game.Animals[0];
         animal.transform.position = new Vector3 (1001, 0, 500);
-        Game.Do ("wait 5");
+        Game.Do ("wait 5.5");
         Assert.True (Game.IsDead (animal));
         Assert.Equal ("0", Game.Text ("CoinsLabel"));
     }

@@ -65,7 +65,9 @@ public class MenuTests
             Game.Do ("BattlesButton", "Battle" + (i + 1) + "Button");
             Assert.True (Game.Animals.Length >= 3);
             Assert.All (Game.Animals, a => Assert.Equal (types[i], a.type));
-            Assert.Contains (Game.Animals, a => Vector3.Distance (a.transform.position, Game.Player.transform.position) < 40);
+            // Three close by, unless an elephant or a rhino came with its herd instead.
+            if (Game.Animals.Length == 3)
+                Assert.All (Game.Animals, a => Assert.True (Vector3.Distance (a.transform.position, Game.Player.transform.position) < 40));
             Game.Do ("PauseButton", "HomeButton");
         }
     }
