@@ -5,52 +5,44 @@ using Xunit;
 
 public class AdTests
 {
-    static int Shown (StringWriter log)
+    /// <summary>How many interstitials AdManager shows while the play runs, from what it logs.</summary>
+    static int Interstitials (Action play)
     {
-        return log.ToString ().Split (new[] { "Ad Show Interstial" }, StringSplitOptions.None).Length - 1;
-    }
-
-    static StringWriter Log ()
-    {
+        TextWriter console = Console.Out;
         StringWriter log = new StringWriter ();
         Console.SetOut (log);
-        return log;
+        try {
+            play ();
+        }
+        finally {
+            Console.SetOut (console);
+        }
+        return log.ToString ().Split (new[] { "Ad Show Interstial" }, StringSplitOptions.None).Length - 1;
     }
 
     [Fact]
     public void OnADeviceTheFirstInterstitialFetchedIsShownOncePerLaunch ()
     {
-        TextWriter console = Console.Out;
-        StringWriter log = Log ();
-        try {
+        Assert.Equal (1, Interstitials (() => {
             Game.Launch ("Android");
             Game.Do ("wait 1", "WildPlayButton", "PauseButton", "HomeButton", "wait 1");
-            Assert.Equal (1, Shown (log));
+        }));
+        Assert.Equal (1, Interstitials (() => {
             Game.Relaunch ("Android");
             Game.Do ("wait 1");
-            Assert.Equal (2, Shown (log));
-        }
-        finally {
-            Console.SetOut (console);
-        }
+        }));
     }
 
     [Fact]
     public void ProPlayersAreNeverShownAnInterstitial ()
     {
-        TextWriter console = Console.Out;
-        StringWriter log = Log ();
-        try {
+        Assert.Equal (0, Interstitials (() => {
             Game.Reset ("Android");
             Controller.isProVersion = true;
             Program.Start ();
             Game.Do ("wait 1");
             AdManager.ShowInterstial ();
-            Assert.Equal (0, Shown (log));
-        }
-        finally {
-            Console.SetOut (console);
-        }
+        }));
     }
 
     [Fact]

@@ -200,20 +200,25 @@ namespace UnityEngine
         static void DestroyNow (Object o)
         {
             if (o.destroyed) return;
-            GameObject g = o as GameObject;
-            Component only = o as Component;
-            if (only != null) only.gameObject.components.Remove (only);
-            else {
-                foreach (Transform child in g.transform.children.ToArray ()) DestroyNow (child.gameObject);
-                if (g.transform.parent != null) g.transform.parent.children.Remove (g.transform);
-                objects.Remove (g);
-                kept.Remove (g);
-                g.destroyed = true;
+            Component component = o as Component;
+            if (component != null) {
+                component.gameObject.components.Remove (component);
+                Finish (component);
+                return;
             }
-            foreach (Component c in only != null ? new Component[] { only } : g.components.ToArray ()) {
-                c.destroyed = true;
-                if (c.awoken) Send (c, "OnDestroy");
-            }
+            GameObject g = (GameObject)o;
+            foreach (Transform child in g.transform.children.ToArray ()) DestroyNow (child.gameObject);
+            if (g.transform.parent != null) g.transform.parent.children.Remove (g.transform);
+            objects.Remove (g);
+            kept.Remove (g);
+            g.destroyed = true;
+            foreach (Component c in g.components.ToArray ()) Finish (c);
+        }
+
+        static void Finish (Component c)
+        {
+            c.destroyed = true;
+            if (c.awoken) Send (c, "OnDestroy");
         }
 
         internal static void Load (string name)
