@@ -67,6 +67,8 @@ public class KTPlayer : MonoBehaviour
                 if (localPos.z > 0.0f && localPos.magnitude <= attackDistance) {
                     Enemy enemy = animal.GetComponent <Enemy> ();
                     enemy.ApplyDamage (Controller.GetStrength ());
+                    enemy.bloodEffect.SetActive (true);
+                    enemy.StartCoroutine ("StopBlood");
 
                     if (enemy.CanProvoke ()) {
                         enemy.IsSafe = false;

@@ -35,6 +35,9 @@ public class PlayerTests
         Assert.Equal (80 - 26, warthog.energyBar.valueCurrent);
         Assert.Equal ("run", warthog.model.animation.playingClip);
         Assert.Equal (80, Game.Animals[1].energyBar.valueCurrent);
+        Assert.True (warthog.bloodEffect.activeSelf);
+        Game.Do ("wait 1");
+        Assert.False (warthog.bloodEffect.activeSelf);
         Game.Kill (warthog);
         Assert.Equal ("60", Game.Text ("CoinsLabel"));
         Assert.Equal (new[] { 60, 1 }, new[] { Controller.GetCurrency (), Controller.GetKills (1) });

@@ -2,6 +2,7 @@
 // No rendering, no editor; what is here works as the game's scripts expect of Unity 4.
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -169,6 +170,13 @@ namespace UnityEngine
         {
             FrameLoop.Pending p = new FrameLoop.Pending (this, null, routine, 0.0f, 0.0f);
             if (p.Advance ()) FrameLoop.pending.Add (p);
+        }
+
+        /// <summary>Starts the behaviour's coroutine method of that name, whatever its access.</summary>
+        public void StartCoroutine (string methodName)
+        {
+            MethodInfo m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            StartCoroutine ((IEnumerator)m.Invoke (this, null));
         }
     }
 
