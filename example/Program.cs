@@ -70,7 +70,7 @@ public static class Program
         return false;
     }
 
-    /// <summary>The loaded scene, its active labels, sprites and buttons, and the animals seen from the player.</summary>
+    /// <summary>The loaded scene, its active labels, sprites and buttons, the camera from the player, the rain, and the animals seen from the player.</summary>
     public static string Screen ()
     {
         StringBuilder screen = new StringBuilder ("== " + Application.loadedLevelName + "\n");
@@ -81,13 +81,20 @@ public static class Program
         foreach (UIButton button in UnityEngine.Object.FindObjectsOfType<UIButton> ())
             screen.AppendLine ("[" + button.name + "]" + (button.isEnabled ? "" : " locked"));
         KTPlayer[] player = UnityEngine.Object.FindObjectsOfType<KTPlayer> ();
+        if (player.Length > 0 && Camera.main != null) {
+            Vector3 c = player[0].transform.InverseTransformPoint (Camera.main.transform.position);
+            screen.AppendLine (string.Format (CultureInfo.InvariantCulture, "{0}: {1:0.0} m behind, {2:0.0} m up", Camera.main.name, -c.z, c.y));
+        }
+        foreach (EffectsHandler effects in UnityEngine.Object.FindObjectsOfType<EffectsHandler> ())
+            foreach (GameObject rain in effects.rainEffects)
+                if (rain.activeInHierarchy) screen.AppendLine (rain.name + ": falling");
         foreach (Enemy enemy in UnityEngine.Object.FindObjectsOfType<Enemy> ()) {
             if (player.Length == 0) break;
             Vector3 p = player[0].transform.InverseTransformPoint (enemy.transform.position);
-            screen.AppendLine (string.Format (CultureInfo.InvariantCulture, "{0}{1}: {2:0.0} m at {3:0} deg, {4}, energy {5}/{6}",
+            screen.AppendLine (string.Format (CultureInfo.InvariantCulture, "{0}{1}: {2:0.0} m at {3:0} deg, {4}, energy {5}/{6}{7}",
                 enemy.type.ToString ().Substring (6), enemy.extra == Constants.ExtraType.kExtraNone ? "" : " (" + enemy.extra.ToString ().Substring (6) + ")",
                 p.magnitude, Math.Atan2 (p.x, p.z) * 180 / Math.PI, enemy.model.animation.playingClip,
-                enemy.energyBar.valueCurrent, enemy.energyBar.valueMax));
+                enemy.energyBar.valueCurrent, enemy.energyBar.valueMax, enemy.bloodEffect.activeSelf ? ", blood" : ""));
         }
         return screen.ToString ();
     }
