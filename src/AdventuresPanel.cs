@@ -51,6 +51,7 @@ public class AdventuresPanel : MonoBehaviour
 		// The panel is activated before filling it so one instance serves start, failed and
 		// completed screens.
 		gameObject.SetActive(true);
+		playButton.gameObject.SetActive(true);
 		titleLabel.text = title;
 		descriptionLabel.text = desc;
 		if(type == Constants.AdventuresPanelType.kAdventuresPanelStart)
@@ -70,7 +71,6 @@ public class AdventuresPanel : MonoBehaviour
 			restartButton.gameObject.SetActive(true);
 			if(type == Constants.AdventuresPanelType.kAdventuresPanelFailed)
 			{
-				// playButton is only ever hidden here; nothing in Init shows it again.
 				playButton.gameObject.SetActive(false);
 			}
 			for (int i = 0; i < stars.Length; i++) 
@@ -78,14 +78,13 @@ public class AdventuresPanel : MonoBehaviour
 				stars[i].gameObject.SetActive(true);
 			}
 			headingLabel.gameObject.SetActive(false);
-			// Stars past totalStars get "_Background" appended to their current sprite name. With
+			// Stars past totalStars get "_Background" appended to their plain sprite name. With
 			// 3 stars and totalStars 1, stars 2 and 3 change.
 			for (int i = 0; i < stars.Length; i++) 
 			{
-				string spriteName = stars[i].spriteName;
+				string spriteName = stars[i].spriteName.Replace("_Background", "");
 				if(i+1 > totalStars)
 				{
-					// The suffix is appended to whatever name the sprite already holds.
 					spriteName+="_Background";
 				}
 				stars[i].spriteName = spriteName;

@@ -182,9 +182,8 @@ public class Enemy : MonoBehaviour
             ktPlayer.TakeDamage ();
         }
         else {
-            // A failed tick drops the enemy to idle, but it leaves the repeating invoke running;
-            // later ticks then fail again and call BecomeSafe, which does nothing once the enemy
-            // is idle.
+            // A failed tick ends the repeat and drops the enemy to idle.
+            CancelInvoke ("DecreasePlayerHealth");
             BecomeSafe ();
         }
     }
@@ -359,7 +358,7 @@ public class Enemy : MonoBehaviour
             Quaternion calcRotation = Quaternion.FromToRotation (myTransform.up, terrainCast.normal) * myTransform.rotation;
             // Rebuilds the angles to keep the tilted x and y from the ground normal, while z comes
             // from the current rotation.
-            calcRotation.eulerAngles = new Vector3 (calcRotation.eulerAngles.x, calcRotation.eulerAngles.y, myTransform.rotation.z);
+            calcRotation.eulerAngles = new Vector3 (calcRotation.eulerAngles.x, calcRotation.eulerAngles.y, myTransform.eulerAngles.z);
             myTransform.rotation = Quaternion.Lerp (myTransform.rotation, calcRotation, Time.deltaTime * 4.0f);
         }
     }

@@ -27,6 +27,7 @@ public class EnemyGenerator : MonoBehaviour
 
     int maxEnemies;
     int totalEnemies;
+    float timeElapsed;
 
     List <Enemy>enemyList;
 
@@ -78,6 +79,7 @@ public class EnemyGenerator : MonoBehaviour
     Enemy GetEnemyToAdd ()
     {
         Enemy enemy = null;
+        timeElapsed = 0.0f;
         Constants.EnemyType type = GetEnemyTypeToAdd (Constants.EnemyType.kEnemyNone);
         bool keepGoing = true;
 
@@ -111,7 +113,6 @@ public class EnemyGenerator : MonoBehaviour
     Constants.EnemyType GetEnemyTypeToAdd (Constants.EnemyType oldType)
     {
         Constants.EnemyType type = Constants.EnemyType.kEnemyNone;
-        float timeElapsed = 0.0f;
 
         do {
             // rand runs from 1 to maxEnemies, so each type's band only matches the table below
@@ -150,9 +151,9 @@ public class EnemyGenerator : MonoBehaviour
                 type = Constants.EnemyType.kEnemyTiger;
             }
 
-            // Time.deltaTime does not change within one frame, so this cap counts loop passes. At
-            // 60 fps (about 0.0167 s per frame) it allows roughly 10 tries before 0.16 s is
-            // passed.
+            // Time.deltaTime does not change within one frame, so this cap counts loop passes of the
+            // whole search in GetEnemyToAdd. At 60 fps (about 0.0167 s per frame) it allows roughly
+            // 10 tries before 0.16 s is passed.
             timeElapsed += Time.deltaTime;
             float calc = 0.08f;
             calc *= 2.0f;
@@ -511,7 +512,7 @@ public class EnemyGenerator : MonoBehaviour
     public void ReduceEnemies (Enemy enemy)
     {
         // Regular enemies go back to the pool. Herd extras are removed from the list and their
-        // Enemy component is destroyed.
+        // GameObject is destroyed.
         totalEnemies--;
         
         if (enemy.extra == Constants.ExtraType.kExtraNone) {
@@ -519,7 +520,7 @@ public class EnemyGenerator : MonoBehaviour
         }
         else if (enemyList.Contains (enemy)) {
             enemyList.Remove (enemy);
-            Destroy (enemy);
+            Destroy (enemy.gameObject);
         }
     }
 

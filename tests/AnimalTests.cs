@@ -43,6 +43,15 @@ public class AnimalTests
         Assert.Equal ("88", Game.Text ("HealthLabel"));
         Game.Do ("wait 0.6");
         Assert.Equal ("76", Game.Text ("HealthLabel"));
+
+        // A tick that misses the player ends the ticks, so none cuts a new chase short.
+        Game.PlaceInFront (tiger, 6);
+        for (int frame = 0; frame < 30 && !tiger.IsSafe; frame++) FrameLoop.Step ();
+        Assert.True (tiger.IsSafe);
+        Game.Do ("wait 0.4");
+        Game.PlaceInFront (tiger, 7.9f);
+        Game.Do ("AttackButton", "wait 0.3");
+        Assert.False (tiger.IsSafe);
     }
 
     [Fact]
