@@ -16,9 +16,9 @@ public static class Controller
 	private static string killsKey 				= "Kkalsdklasdkasl";
 	private static string currencyKey 			= "Mlksdlasksalklk";
 	private static string totalCurrencyKey 		= "Tkasldasjdasj";
-	private static string strengthUpgradePrice 	= "Spdasl;dsalksadkl";
-	private static string speedUpgradePrice		= "St;dsalksadkl";
-	private static string staminaUpgradePrice	= "Sm;dsalksadkl";
+	private static string strengthUpgradePriceKey 	= "Spdasl;dsalksadkl";
+	private static string speedUpgradePriceKey		= "St;dsalksadkl";
+	private static string staminaUpgradePriceKey	= "Sm;dsalksadkl";
 	private static string rainKey				= "Rkawldsak";
 	private static string playerAttackKey		= "PAalsdkasldjsa";
 	private static string dayTimeKey			= "dKTlwadjkasjaskjd";
@@ -235,7 +235,7 @@ public static class Controller
 	/// <returns>The strength upgrade price.</returns>
 	public static int GetStrengthUpgradePrice()
 	{
-		return GetValue(strengthUpgradePrice);
+		return GetValue(strengthUpgradePriceKey);
 	}
 	/// <summary>
 	/// Gets the speed upgrade price.
@@ -243,7 +243,7 @@ public static class Controller
 	/// <returns>The speed upgrade price.</returns>
 	public static int GetSpeedUpgradePrice()
 	{
-		return GetValue(speedUpgradePrice);
+		return GetValue(speedUpgradePriceKey);
 	}
 	/// <summary>
 	/// Gets the stamina upgrade price.
@@ -251,7 +251,7 @@ public static class Controller
 	/// <returns>The stamina upgrade price.</returns>
 	public static int GetStaminaUpgradePrice()
 	{
-		return GetValue(staminaUpgradePrice);
+		return GetValue(staminaUpgradePriceKey);
 	}
 	/// <summary>
 	/// Gets the strength points.
@@ -444,21 +444,21 @@ public static class Controller
 	/// </summary>
 	private static void UpdateStrengthUpgradePrice()
 	{
-		DoubleAmount(strengthUpgradePrice,GetStrengthUpgradePrice());
+		DoubleAmount(strengthUpgradePriceKey,GetStrengthUpgradePrice());
 	}
 	/// <summary>
 	/// Updates the speed upgrade price.
 	/// </summary>
 	private static void UpdateSpeedUpgradePrice()
 	{
-		DoubleAmount(speedUpgradePrice,GetSpeedUpgradePrice());
+		DoubleAmount(speedUpgradePriceKey,GetSpeedUpgradePrice());
 	}
 	/// <summary>
 	/// Updates the stamina upgrade price.
 	/// </summary>
 	private static void UpdateStaminaUpgradePrice()
 	{
-		DoubleAmount(staminaUpgradePrice,GetStaminaUpgradePrice());
+		DoubleAmount(staminaUpgradePriceKey,GetStaminaUpgradePrice());
 	}
 	/// <summary>
 	/// Gets the points.
