@@ -425,9 +425,8 @@ public class Enemy : MonoBehaviour
 
     void PlayIdleAnimation ()
     {
-        // State 0 is treated as the free/pooled state, so idle animation also plays while an enemy
-        // is being reset.
-        if (state == 0 || state == Constants.EnemyState.kEnemyIdle) {
+        // Idle animation also plays in the free (pooled) state, while an enemy is being reset.
+        if (state == Constants.EnemyState.kEnemyFree || state == Constants.EnemyState.kEnemyIdle) {
             model.animation.CrossFade (idleAnimName[0]);
             // With two idle clips, the clips alternate: clip 0, then clip 1 after clip 0's length,
             // then back to clip 0 via RepeatIdleAnimation.
@@ -443,7 +442,7 @@ public class Enemy : MonoBehaviour
 
     void ContinueIdleAnimation ()
     {
-        if (state == 0 || state == Constants.EnemyState.kEnemyIdle) {
+        if (state == Constants.EnemyState.kEnemyFree || state == Constants.EnemyState.kEnemyIdle) {
             model.animation.CrossFade (idleAnimName[1]);
             float invokeTime = model.animation [idleAnimName [1]].length;
             Invoke ("RepeatIdleAnimation", invokeTime);
@@ -640,7 +639,7 @@ public class Enemy : MonoBehaviour
 
     public bool IsFree ()
     {
-        if (state == 0) {
+        if (state == Constants.EnemyState.kEnemyFree) {
             return true;
         }
         
