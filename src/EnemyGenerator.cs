@@ -155,10 +155,8 @@ public class EnemyGenerator : MonoBehaviour
             // whole search in GetEnemyToAdd. At 60 fps (about 0.0167 s per frame) it allows roughly
             // 10 tries before 0.16 s is passed.
             timeElapsed += Time.deltaTime;
-            float calc = 0.08f;
-            calc *= 2.0f;
             
-            if (timeElapsed > calc) {
+            if (timeElapsed > 0.16f) {
                 type = Constants.EnemyType.kEnemyNone;
                 break;
             }
@@ -192,7 +190,6 @@ public class EnemyGenerator : MonoBehaviour
             }
             Vector3[] dirCopy = new Vector3[enemiesToPlace];
             Vector2[] addCopy = new Vector2[enemiesToPlace];
-            int i = 0;
 
             dirCopy [0] = Vector3.back;
             dirCopy [1] = Vector3.left;
@@ -215,7 +212,7 @@ public class EnemyGenerator : MonoBehaviour
                 addCopy [4] = new Vector2 (-vector.x, -vector.y);
             }
 
-            for (i = 0; i < enemiesToPlace; i++) {
+            for (int i = 0; i < enemiesToPlace; i++) {
                 if (Controller.GetGameType () == Constants.GameType.kGameTypeBattles) {
                     // In battle mode the list holds only the battle type, so slot i is used
                     // directly. It is not checked for being free, and it needs at least as many
