@@ -501,6 +501,7 @@ public class Enemy : MonoBehaviour
         }
         // Drops pending invokes from the previous life (damage ticks, removal checks, idle chain).
         CancelInvoke ();
+        bloodEffect.SetActive (false);
 
         if (GameController.SharedController ().player != null &&
             playerTransform == null) {

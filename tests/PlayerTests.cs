@@ -46,6 +46,12 @@ public class PlayerTests
         Game.Do ("AttackButton");
         Assert.Equal (energy, warthog.energyBar.valueCurrent);
         Assert.Equal (1, Controller.GetKills (1));
+        Enemy other = Game.Animals[1];
+        Game.Kill (other);
+        Game.PlaceInFront (other, -30);
+        Game.Do ("wait 0.1");
+        Assert.True (other.IsFree ());
+        Assert.False (other.bloodEffect.activeSelf);
     }
 
     [Fact]
